@@ -41,7 +41,7 @@ namespace LevelEditorGame
             float distanceSquared = vector.LengthSquared();
 
             // If the distance is less than the circle's radius, an intersection occurs
-            return (distanceSquared > 0 && distanceSquared < (Radius * Radius));
+            return (distanceSquared < (Radius * Radius));
         }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -153,7 +152,7 @@ namespace LevelEditorGame
                         // Characters with no texture pairing draw neither a tile nor a cursor.
                         if (texture != null)
                         {
-                            spriteBatch.Draw(texture, position, opacity);
+                            spriteBatch.Draw(texture, position, new Rectangle(0, 0, Tile.Width, Tile.Height), opacity);
                             spriteBatch.Draw(cursor, position, Color.White);
                         }
                     }

@@ -2,11 +2,9 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.Storage;
 using System.IO;
 
 
@@ -237,8 +235,8 @@ namespace LevelEditorGame
 
                 if (timeHeld > 1f) timeHeld = 1f;
 
-                Color backgroundColor = new Color(255, 255, 255, (byte)(255f * timeHeld));
-                Color heldColor = new Color(255, 0, 0, (byte)(255f * timeHeld));
+                Color backgroundColor = new Color(255, 255, 255, (int)(255f * timeHeld));
+                Color heldColor = new Color(255, 0, 0, (int)(255f * timeHeld));
                 // The fill is anchored to the panel's bottom edge and grows upward as heldFor
                 // rises.
                 Rectangle backgroundRect = new Rectangle((int)resetPosition.X, (int)(resetPosition.Y + keyImageSize.Y - restartPanel.Height * heldFor), restartPanel.Width, (int)(restartPanel.Height * heldFor));
@@ -261,7 +259,7 @@ namespace LevelEditorGame
             for (; ; )
             {
                 levelName = string.Format("Levels/{0}.txt", ++levelIndex);
-                levelName = Path.Combine(StorageContainer.TitleLocation, "Content/" + levelName);
+                levelName = Path.Combine(AppContext.BaseDirectory, "Content/" + levelName);
                 
                 if (File.Exists(levelName))
                 {

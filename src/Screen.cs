@@ -1,7 +1,6 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using System;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -103,9 +102,10 @@ namespace LevelEditorGame
             : base(game)
         {
             this.texture = game.Content.Load<Texture2D>(textureName);
-            // The sound starts at construction. The returned instance is kept so Update can detect
-            // when playback stops.
-            this.cue = audioCue.Play();
+            // The sound starts at construction. The instance is kept so Update can detect when
+            // playback stops.
+            this.cue = audioCue.CreateInstance();
+            this.cue.Play();
             this.nextState = nextState;
         }
 
@@ -113,11 +113,11 @@ namespace LevelEditorGame
         {
             if (endTime < 0)
             {
-                endTime = gameTime.TotalRealTime.TotalSeconds + timeout;
+                endTime = gameTime.TotalGameTime.TotalSeconds + timeout;
             }
             // && binds tighter than ||. A timeout of 0 or a null cue turns off that check. While
             // nextState is None, nothing advances the screen.
-            if (nextState != GameState.None && ((timeout != 0 && gameTime.TotalRealTime.TotalSeconds > endTime) || progressionButtonPressed() || cue != null && cue.State == SoundState.Stopped))
+            if (nextState != GameState.None && ((timeout != 0 && gameTime.TotalGameTime.TotalSeconds > endTime) || progressionButtonPressed() || cue != null && cue.State == SoundState.Stopped))
             {               
                 return nextState;
             }
@@ -127,7 +127,7 @@ namespace LevelEditorGame
         public override void Draw(GameTime gameTime)
         {       
             // With no blending, the image is drawn opaque and stretched over the whole viewport.
-            spriteBatch.Begin(SpriteBlendMode.None);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Opaque);
             spriteBatch.Draw(texture, new Rectangle(0, 0, GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height), Color.White);
             spriteBatch.End();
         }
