@@ -124,11 +124,11 @@ namespace LevelEditorGame
             if (jumping && isOnGround)
                 velocity.Y = -JumpSpeed;
 
-            Vector2 previousPosition = position;
+            float previousBottom = position.Y;
             position += velocity * elapsed;
             // The map's left and right edges stop the player.
             position.X = MathHelper.Clamp(position.X, BoxWidth / 2, level.Width * Tile.Width - BoxWidth / 2);
-            HandleCollisions(previousPosition.Y);
+            HandleCollisions(previousBottom);
 
             if (movement > 0)
                 flip = SpriteEffects.FlipHorizontally;
