@@ -40,7 +40,7 @@ namespace LevelEditorGame
             }
             cursorPosition = new Vector2(x,y);
             // Pulls the cursor back until the selected pickup's whole footprint fits within the
-            // screen size in tiles.
+            // screen size in tiles, and keeps it at tile 0 or beyond.
             while (cursorPosition.X + level.CurrentlySelectedPickUpWidth() > level.ScreenWidth)
             {
                 cursorPosition.X -= 1;
@@ -50,6 +50,7 @@ namespace LevelEditorGame
             {
               cursorPosition.Y -= 1;
             }
+            cursorPosition = Vector2.Max(cursorPosition, Vector2.Zero);
 
             selectedTile = loadTileTexture("BlockA0");
         }
