@@ -30,8 +30,8 @@ namespace LevelEditorGame
             // Converts the player's pixel position to tile columns using the 40-pixel tile size.
             // For example, X = 203.2 rounds up to 204; 204 / 40 = 5, plus 1 gives 6. Y lands one
             // tile above the player.
-            int x = ((int)Math.Ceiling(asta.Position.X))/40 +1;
-            int y = ((int)Math.Ceiling(asta.Position.Y))/40 -1;
+            int x = ((int)Math.Ceiling(asta.Position.X))/Tile.Width +1;
+            int y = ((int)Math.Ceiling(asta.Position.Y))/Tile.Height -1;
             // When the player is not flipped, the start column is shifted two tiles left, so the
             // start column depends on the sprite's flip.
             if (asta.Flip == SpriteEffects.None)
@@ -148,7 +148,7 @@ namespace LevelEditorGame
                         }
                         // The cursor is scaled from tiles to pixels, and each cell adds 40 pixels
                         // per step. Cursor (3,2) with cell (1,0) draws at (160,80).
-                        Vector2 position = (cursorPosition * Tile.Size) + new Vector2(x*40,y*40);
+                        Vector2 position = (cursorPosition * Tile.Size) + new Vector2(x*Tile.Width,y*Tile.Height);
                         Texture2D texture = level.TilePairings.texture(tiles[x,y]);
                         // Characters with no texture pairing draw neither a tile nor a cursor.
                         if (texture != null)

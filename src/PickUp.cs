@@ -68,7 +68,7 @@ namespace LevelEditorGame
 
         public Circle BoundingCircle {
             // The radius is one third of the 40 px cell.
-            get { return new Circle(Position, 13.333333f); }
+            get { return new Circle(Position, Tile.Width / 3.0f); }
         }
 
         #endregion
@@ -138,7 +138,7 @@ namespace LevelEditorGame
             double t = gameTime.TotalGameTime.TotalSeconds * BounceRate + Position.X * BounceSync;
             // The amplitude is 0.18 * 40 = 7.2 px, and one full bounce takes 2π/3 s, about 2.1 s.
             // The phase shifts by 0.75 rad per pixel of X.
-            bounce = (float)Math.Sin(t) * BounceHeight * 40f;
+            bounce = (float)Math.Sin(t) * BounceHeight * Tile.Height;
         }
 
        
