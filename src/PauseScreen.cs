@@ -97,14 +97,14 @@ namespace LevelEditorGame
             
 
             Viewport viewport = spriteBatch.GraphicsDevice.Viewport;
-            // Despite the name, this is the viewport's center. The menu's top-left corner starts
-            // there, so the menu is not centered.
-            Vector2 bgSize = new Vector2(viewport.Width / 2, viewport.Height / 2);
+            // The menu's top-left corner starts at the viewport's center, so the menu is not
+            // centered.
+            Vector2 center = new Vector2(viewport.Width / 2, viewport.Height / 2);
             
-            DrawShadowedStringSelection(spriteBatch, font, "Continue", bgSize, 0);
-            DrawShadowedStringSelection(spriteBatch, font, "Restart Level", bgSize, 1);
-            DrawShadowedStringSelection(spriteBatch, font, "Return to Title", bgSize, 2);
-            DrawShadowedStringSelection(spriteBatch, font, "Exit Game", bgSize, 3);
+            DrawShadowedStringSelection(spriteBatch, font, "Continue", center, 0);
+            DrawShadowedStringSelection(spriteBatch, font, "Restart Level", center, 1);
+            DrawShadowedStringSelection(spriteBatch, font, "Return to Title", center, 2);
+            DrawShadowedStringSelection(spriteBatch, font, "Exit Game", center, 3);
         }
 
 

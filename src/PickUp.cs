@@ -195,35 +195,32 @@ namespace LevelEditorGame
                     {
 
 
-                        Vector2 position = new Vector2(x, y);
-
                         // Each cell is the smaller of 40/width and 40/height, minus 3, and the
                         // grid is centered in the cell. For a 4 by 4 grid that gives 10 - 3 = 7 px
                         // per cell, 28 px used, and a 6 px margin on each side. Beyond 10 cells in
                         // either direction the size drops to zero or below.
-                        int wide = 40 / Tiles.GetLength(0);
-                        int height = 40 / Tiles.GetLength(1);
+                        int cellWidth = 40 / Tiles.GetLength(0);
+                        int cellHeight = 40 / Tiles.GetLength(1);
 
-                        int len = wide > height ? height : wide;
-                        len -= 3;
+                        int cellSize = cellWidth > cellHeight ? cellHeight : cellWidth;
+                        cellSize -= 3;
 
-                        int widthleft = len * Tiles.GetLength(0);
-                        int Widthspace = (40 - widthleft) / 2;
+                        int usedWidth = cellSize * Tiles.GetLength(0);
+                        int marginX = (40 - usedWidth) / 2;
 
-                        int restHeight = len * Tiles.GetLength(1);
-                        int restSpaceT = (40 - restHeight) / 2;
+                        int usedHeight = cellSize * Tiles.GetLength(1);
+                        int marginY = (40 - usedHeight) / 2;
 
-                        int dx = Widthspace + (int)location.X + len * x;
-                        int dy = restSpaceT + (int)location.Y + len * y;
+                        int dx = marginX + (int)location.X + cellSize * x;
+                        int dy = marginY + (int)location.Y + cellSize * y;
 
 
 
-                        // Despite its name, this is the destination rectangle on screen.
-                        Rectangle source = new Rectangle(dx, dy, len, len);
+                        Rectangle destination = new Rectangle(dx, dy, cellSize, cellSize);
 
                         Texture2D tex = tilePairings.texture(tileType);
 
-                        spriteBatch.Draw(tex, source, Color.White);
+                        spriteBatch.Draw(tex, destination, Color.White);
                     }
                 }
             }
