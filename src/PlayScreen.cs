@@ -102,9 +102,6 @@ namespace LevelEditorGame
         //handles input for the different circumstances you are in
         private GameState HandleInput()
         {
-            KeyboardState keyboardState = Keyboard.GetState();
-            GamePadState gamePadState = GamePad.GetState(PlayerIndex.One);
-            
             //if level is triggered Return to Title
             if (level.ReturnToTitle)
             {
@@ -229,9 +226,9 @@ namespace LevelEditorGame
                 // timeHeld is the hold time as a fraction of one second, capped at 1, and drives
                 // the fade. heldFor is the fraction of four seconds and drives the fill height.
                 // After 2 s the alpha is 255 and the fill covers half the panel.
-                float timeHeld = (float)level.ResetHeld.Ticks / (float)new TimeSpan(0, 0, 1).Ticks;
+                float timeHeld = (float)level.ResetHeld.Ticks / new TimeSpan(0, 0, 1).Ticks;
 
-                float heldFor = (float)level.ResetHeld.Ticks / (float)new TimeSpan(0, 0, 4).Ticks;
+                float heldFor = (float)level.ResetHeld.Ticks / new TimeSpan(0, 0, 4).Ticks;
 
                 if (timeHeld > 1f) timeHeld = 1f;
 

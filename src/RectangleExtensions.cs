@@ -56,7 +56,7 @@ namespace LevelEditorGame
         public static Vector2 GetBottomCenter(this Rectangle rect)
         {
             // The X value is fractional for odd widths: x = 10, width 5 gives 12.5.
-            return new Vector2(rect.X + rect.Width / 2.0f,  (float)rect.Bottom);
+            return new Vector2(rect.X + rect.Width / 2.0f, rect.Bottom);
         }
     }
 }

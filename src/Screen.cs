@@ -134,9 +134,7 @@ namespace LevelEditorGame
 
         protected bool progressionButtonPressed()
         {
-            bool pressed = Game1.ButtonPressed(Buttons.A) || Game1.ButtonPressed(Buttons.Start) || Game1.KeyPressed(Keys.Z) || Game1.KeyPressed(Keys.Enter);
-
-            return pressed;
+            return Game1.ButtonPressed(Buttons.A) || Game1.ButtonPressed(Buttons.Start) || Game1.KeyPressed(Keys.Z) || Game1.KeyPressed(Keys.Enter);
         }
     }
 
@@ -227,8 +225,6 @@ namespace LevelEditorGame
             {
                 rotatingRight = !rotatingRight;
             }
-
-            GamePadState state = GamePad.GetState(PlayerIndex.One);
 
             if (Game1.ButtonPressed(Buttons.DPadDown) || Game1.ButtonPressed(Buttons.LeftThumbstickDown) || Game1.KeyPressed(Keys.Down))
             {

@@ -71,9 +71,7 @@ namespace LevelEditorGame
         /// </summary>
         public static int ToDecimal(string bin) 
         {
-          long dec = System.Convert.ToInt64(bin, 2);
-          int decimalValue = (int)dec;
-          return decimalValue;
+          return (int)System.Convert.ToInt64(bin, 2);
         } 
 
         /// <summary>
